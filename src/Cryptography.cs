@@ -67,12 +67,10 @@ namespace PrintDll
         public static void Encrypt(string fileIn,
            string fileOut, string Password)
         {
-            // The output opens with OpenOrCreate, so a longer existing file keeps its trailing
-            // bytes after the new ciphertext.
             FileStream fsIn = new FileStream(fileIn,
                FileMode.Open, FileAccess.Read);
             FileStream fsOut = new FileStream(fileOut,
-               FileMode.OpenOrCreate, FileAccess.Write);
+               FileMode.Create, FileAccess.Write);
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, salt);
             Rijndael alg = Rijndael.Create();
             alg.Key = pdb.GetBytes(32);
