@@ -67,9 +67,9 @@ namespace PrintDll
         public static void Encrypt(string fileIn,
            string fileOut, string Password)
         {
-            FileStream fsIn = new FileStream(fileIn,
+            using FileStream fsIn = new FileStream(fileIn,
                FileMode.Open, FileAccess.Read);
-            FileStream fsOut = new FileStream(fileOut,
+            using FileStream fsOut = new FileStream(fileOut,
                FileMode.Create, FileAccess.Write);
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Password, salt);
             Rijndael alg = Rijndael.Create();

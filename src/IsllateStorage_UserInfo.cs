@@ -261,7 +261,7 @@ namespace PrintDll
             using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForAssembly())
             {
                 using (FileStream fileStream = new IsolatedStorageFileStream
-                    (filePath + p.FirstName + p.LastName + ".person", FileMode.Create, isoFile))
+                    (p.FirstName + p.LastName + ".person", FileMode.Create, isoFile))
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(Person));
                     xmlSerializer.Serialize(fileStream, p);
