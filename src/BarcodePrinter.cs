@@ -11,9 +11,9 @@ namespace PrintDll
     public class BarcodePrinter
     {
         [DllImport("fnthex32.dll", EntryPoint ="GETFONTHEX")]
-        public static extern Int16 GETFONTHEX(string a,string b,string c,Int16 m,Int16 n,Int16 k, Int16 s, Int16 u, StringBuilder sb);
+        public static extern Int16 GETFONTHEX(string text,string fontName,string imageName,Int16 orientation,Int16 height,Int16 width, Int16 bold, Int16 italic, StringBuilder sb);
         [DllImport("TestPrint.dll", EntryPoint = "PrintBarcode")]
-        public static extern Int16 PrintBarcode(string a,string b);
+        public static extern Int16 PrintBarcode(string printerName,string data);
         public void printLabel(string BxPos,string ByPos,string CxPos,string CyPos,string Encode,string Batch,string ChName,string Spec,string Count,string PrinterName)
         {
             string print;
@@ -31,14 +31,14 @@ namespace PrintDll
         }
         public void printLabelEPL(string BxPos, string ByPos, string CxPos, string CyPos, string Encode, string Batch, string ChName, string Spec, string Count,string PrinterName)
         {
-            string str, str2;
-            str = Encode + "  " + ChName + "  " + Spec + "  " + Batch;
+            string textLine, command;
+            textLine = Encode + "  " + ChName + "  " + Spec + "  " + Batch;
             // Leading line break and N start a fresh label; EPL quotes delimit fields, so values
             // containing a double quote break the command.
-            str2 = "\r\nN\r\n" + "B" + BxPos + "," + ByPos + ",0,1,3,3,120,N,\"" + Encode + " " + Batch + "\"\r\n";
-            str2 = str2 + "A" + CxPos + "," + CyPos + ",0,8,1,1,N,\"" + str + "\"\r\n";
-            str2 = str2 + "P" + Count + "\r\n";
-            PrintBarcode(PrinterName, str2);
+            command = "\r\nN\r\n" + "B" + BxPos + "," + ByPos + ",0,1,3,3,120,N,\"" + Encode + " " + Batch + "\"\r\n";
+            command = command + "A" + CxPos + "," + CyPos + ",0,8,1,1,N,\"" + textLine + "\"\r\n";
+            command = command + "P" + Count + "\r\n";
+            PrintBarcode(PrinterName, command);
         }
     }
 }
