@@ -20,13 +20,12 @@ namespace PrintDll
             // The buffer must be large enough for the whole font image GETFONTHEX writes; its text
             // is sent ahead of the label so the image exists before ^XGchnstr01 recalls it.
             StringBuilder chcode = new StringBuilder(100000);
-            Int16 result;
             print = "^XA~SD16^XZ^XA^FO" + BxPos + "," + ByPos + "^BY3^BCN,100,N,N,N^FD" + Encode + " " + Batch + "^FS";
             print = print + "^FO" + CxPos + "," + CyPos + "^XGchnstr01^FS";
             print = print + "^PQ" + Count;
             print = print + "^XZ";
             // The image name "chnstr01" must match the ^XG reference above.
-            result = GETFONTHEX(Encode + "   " + ChName + "   " + Spec + "   " + Batch, "宋体", "chnstr01", 0, 24, 0, 1, 0, chcode);
+            GETFONTHEX(Encode + "   " + ChName + "   " + Spec + "   " + Batch, "宋体", "chnstr01", 0, 24, 0, 1, 0, chcode);
             PrintBarcode(PrinterName, chcode.ToString() + print);
         }
         public void printLabelEPL(string BxPos, string ByPos, string CxPos, string CyPos, string Encode, string Batch, string ChName, string Spec, string Count,string PrinterName)

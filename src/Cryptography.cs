@@ -39,8 +39,7 @@ namespace PrintDll
             CryptoStream cs = new CryptoStream(ms, alg.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(clearData, 0, clearData.Length);
             cs.Close();
-            byte[] encryptedData = ms.ToArray();
-            return encryptedData;
+            return ms.ToArray();
         }
 
         public static string Encrypt(string clearText, string Password)
@@ -104,8 +103,7 @@ namespace PrintDll
             // Closing the stream runs the final block and removes the padding; a wrong key or
             // corrupted data usually throws here.
             cs.Close();
-            byte[] decryptedData = ms.ToArray();
-            return decryptedData;
+            return ms.ToArray();
         }
 
         public static string Decrypt(string cipherText, string Password)

@@ -24,7 +24,7 @@ namespace PrintDll
         /// </summary>
         public IsllateStorage_UserInfo(string FilePath)
         {
-            filePath = AppDomain.CurrentDomain.BaseDirectory.ToString();
+            filePath = AppDomain.CurrentDomain.BaseDirectory;
         }
 
         public IsllateStorage_UserInfo()
